@@ -215,6 +215,9 @@ public class GameMenuController : MonoBehaviour {
 	}
 
 	public void WatchAd () {
+		// Shows the ad, then goes on to the next level once it has closed.
+		AdmobInterstitialAd admobInterstitialAd = GameObject.Find ("GameController").GetComponent<AdmobInterstitialAd> ();
+		StartCoroutine (admobInterstitialAd.ShowAd (WatchedAd));
 	}
 
 	public void WatchedAd () {
