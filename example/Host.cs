@@ -100,7 +100,7 @@ public static class Host {
 		foreach (MonoBehaviour c in o.GetComponents<MonoBehaviour> ()) {
 			MethodInfo m = c.GetType ().GetMethod (method, BindingFlags.Instance | BindingFlags.Public);
 			if (m != null) {
-				m.Invoke (c, args);
+				Engine.Invoke (m, c, args);
 				return;
 			}
 		}

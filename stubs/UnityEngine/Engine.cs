@@ -65,7 +65,17 @@ namespace UnityEngine
 		{
 			if (!b.started || b.destroyed) return;
 			MethodInfo m = b.GetType ().GetMethod (method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
-			if (m != null) m.Invoke (b, null);
+			if (m != null) Invoke (m, b, null);
+		}
+
+		/// <summary>As in Unity, an exception in a script is logged and the frame goes on.</summary>
+		public static void Invoke (MethodInfo method, object target, object[] args)
+		{
+			try {
+				method.Invoke (target, args);
+			} catch (TargetInvocationException e) {
+				Console.WriteLine (e.InnerException);
+			}
 		}
 
 		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator routine)

@@ -52,7 +52,7 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform;
 		internal List<Component> components = new List<Component> ();
-		internal bool activeSelf = true;
+		public bool activeSelf { get; private set; } = true;
 
 		public GameObject (string name, params Type[] components)
 		{
@@ -108,7 +108,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in components.ToArray ()) {
 				MethodInfo m = c.GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				if (m != null) m.Invoke (c, new[] { value });
+				if (m != null) Engine.Invoke (m, c, new[] { value });
 			}
 		}
 
