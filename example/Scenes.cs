@@ -38,6 +38,7 @@ public static class Scenes {
 		content.transform.SetParent (levels.transform);
 		((RectTransform) content.transform).rect = new Rect (0, 0, 900, 500);
 		GameObject cell = new GameObject ("Cell", typeof(RectTransform), typeof(Button));
+		cell.transform.SetParent (levels.transform);
 		Add<Text> ("Number", cell.transform);
 		Add<Image> ("Lock", cell.transform);
 		Add<Text> ("Time", cell.transform);

@@ -6,6 +6,9 @@ using Xunit;
 
 // Each test starts the example afresh and feeds it the events a user would type.
 public abstract class Scene {
+	// On Android "Main Scene" sends the stats ping: it goes to a closed local port, never to the stats host.
+	static Scene () { Environment.SetEnvironmentVariable ("http_proxy", "http://127.0.0.1:9"); }
+
 	protected Scene () { Host.Begin (); }
 
 	protected static string Run (params string[] lines) {
