@@ -74,7 +74,7 @@ public static class Host {
 			Application.platform = Enum.Parse<RuntimePlatform> (w [1]);
 			break;
 		case "show":
-			Show (Find (w [1]));
+			Show (Find (string.Join (" ", w.Skip (1))));
 			break;
 		case "prefs":
 			foreach (KeyValuePair<string, int> pref in PlayerPrefs.entries) Console.WriteLine (pref.Key + " = " + pref.Value);
