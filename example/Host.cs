@@ -113,8 +113,10 @@ public static class Host {
 			Console.WriteLine ("  " + c.GetType ().Name);
 			foreach (MemberInfo m in c.GetType ().GetMembers (BindingFlags.Instance | BindingFlags.Public)) {
 				if (m.DeclaringType == typeof(Component) || m.DeclaringType == typeof(UnityEngine.Object)) continue;
-				object v = m is FieldInfo ? ((FieldInfo) m).GetValue (c) : m is PropertyInfo ? ((PropertyInfo) m).GetValue (c) : m;
-				if ((object) v == m) continue;
+				object v;
+				if (m is FieldInfo) v = ((FieldInfo) m).GetValue (c);
+				else if (m is PropertyInfo) v = ((PropertyInfo) m).GetValue (c);
+				else continue;
 				if (v is Array) v = "[" + string.Join (", ", ((Array) v).Cast<object> ()) + "]";
 				Console.WriteLine ("    " + m.Name + " = " + (v ?? "null"));
 			}

@@ -221,7 +221,8 @@ namespace UnityEngine
 		internal static void Reset ()
 		{
 			axes.Clear ();
-			EndFrame ();
+			down.Clear ();
+			up.Clear ();
 			touches.Clear ();
 			mouseHeld = false;
 			mousePosition = acceleration = Vector3.zero;
