@@ -25,11 +25,9 @@ public class CGCameraAroundObject : MonoBehaviour {
         if(isMobileInput) { // Mobile Input
 			for (int i = 0; i < Input.touchCount; i++)
 			{
-				// Reads touch 0 on every pass of the loop, so with two fingers down the same drag
-				// is applied twice per frame.
-				if (Input.GetTouch(0).phase == TouchPhase.Moved)
+				if (Input.GetTouch(i).phase == TouchPhase.Moved)
                 {
-                    x = Input.GetTouch(0).deltaPosition.x;
+                    x = Input.GetTouch(i).deltaPosition.x;
                     transform.RotateAround(positionPoint, Vector3.up, Time.deltaTime * x * xSpeed);
 				}
 			}

@@ -198,8 +198,7 @@ public class CGCarController : MonoBehaviour{
     {
         createAudioSource(gameObject, "Engine Start Sound", false, true, engineStartClip);
 
-        // On restart after GameEnd this is false again, so the wait repeats; a second running
-        // source is also created each call.
+        // On restart after GameEnd this is false again, so the wait repeats.
         if(!engineRunning)
         {
             yield return new WaitForSeconds(engineStartClip.length - engineStartingDifference);
@@ -207,12 +206,15 @@ public class CGCarController : MonoBehaviour{
             engineRunning = true;
         }
 
+        // The running source of an earlier start is replaced, not left looping.
+        if (engineRunningSound)
+            Destroy(engineRunningSound.gameObject);
+
         engineRunningSound = createAudioSource(gameObject, "Engine Running Sound", true, true, engineRunningClip);
     }
 
     /// <summary>
-    /// Each call adds a new child GameObject; sources are never destroyed, so one-shot sounds such
-    /// as gear shifts accumulate.
+    /// Each call adds a new child GameObject, which stays until the caller destroys it.
     /// </summary>
     AudioSource createAudioSource(GameObject parentObject, string name, bool loop, bool playNow, AudioClip audioClip)
     {
@@ -343,9 +345,11 @@ public class CGCarController : MonoBehaviour{
     {
         changingGear = true;
 
-        createAudioSource(gameObject, "Gear Shifting Sound", false, true, gearShiftClip);
+        AudioSource gearShiftingSound = createAudioSource(gameObject, "Gear Shifting Sound", false, true, gearShiftClip);
         
         yield return new WaitForSeconds(gearShiftClip.length);
+
+        Destroy(gearShiftingSound.gameObject);
         
         changingGear = false;
 
@@ -491,7 +495,7 @@ public class CGCarController : MonoBehaviour{
         // rpm is truncated to int, and one accumulator is shared by all four wheels.
         rotationValue += (((int)wc.rpm) * Time.deltaTime);
 
-        t.transform.rotation = wc.transform.rotation * Quaternion.Euler(rotationValue, steerAngleValue, wc.transform.rotation.z);
+        t.transform.rotation = wc.transform.rotation * Quaternion.Euler(rotationValue, steerAngleValue, 0);
     }
 
     void AntiRollBars()

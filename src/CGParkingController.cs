@@ -53,6 +53,9 @@ public class CGParkingController : MonoBehaviour {
         Debug.DrawRay(rearLeftRaycast, -forwardRaycast * raycastLenght, Color.green);
         Debug.DrawRay(rearRightRaycast, -forwardRaycast * raycastLenght, Color.green);
 
+        // A ray that hits nothing this frame clears its flag.
+        frontLeft = frontRight = rearLeft = rearRight = false;
+
         // Front Raycast System
         if (Physics.Raycast (frontLeftRaycast, forwardRaycast, out hit, raycastLenght) && hit.transform.root != transform) {
 			if (hit.collider.gameObject.name.CompareTo ("RaycastFrontControl") == 0) {

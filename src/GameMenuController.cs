@@ -93,7 +93,8 @@ public class GameMenuController : MonoBehaviour {
 
 	public void TopBarSettings() {
 		// Settings tıklandığı zaman True ise False, false ise true yapıyor.
-		Time.timeScale = 1 - Time.timeScale;
+		// Closing the panel while paused keeps the time stopped.
+		Time.timeScale = (settingsCanvas.enabled && !paused) ? 1 : 0;
 		settingsCanvas.enabled = !settingsCanvas.enabled;
 	}
 
@@ -133,7 +134,7 @@ public class GameMenuController : MonoBehaviour {
 		int mevcutHarita = int.Parse (SceneManager.GetActiveScene().name.ToString());
 
 		// Eğer son haritada değil ise bir sonraki haritayı açıyoruz.
-		if (mevcutHarita < (MAX_LEVEL + 1)) {
+		if (mevcutHarita < MAX_LEVEL) {
 			// Son harita değil ise sonraki haritayı açıyoruz.
 			SceneManager.LoadScene (""+(mevcutHarita + 1));
 		}

@@ -5,7 +5,7 @@ public class SendWebController : MonoBehaviour {
 
 	// URL address
 	private string URL_ANDROID = "http://" + "www.stats.example/GameServices.php";
-	private string URL_IOS = "www." + "stats.example/GameServices.php";
+	private string URL_IOS = "http://" + "www." + "stats.example/GameServices.php";
 
 	// Use this for initialization
 	void Start () {

@@ -38,11 +38,12 @@ public class DrivingTests : Scene {
 		StartLevel ("axis Vertical 1");
 		Run ("speed Car 10", "frames 20");
 		Assert.Equal (0, Gear ());
+		Assert.Equal (1, CarChildren ("Gear Shifting Sound"));
 		Run ("frames 15");
 		Assert.Equal (1, Gear ());
 		Run ("speed Car 5", "frames 40");
 		Assert.Equal (0, Gear ());
-		Assert.Equal (2, CarChildren ("Gear Shifting Sound"));
+		Assert.Equal (0, CarChildren ("Gear Shifting Sound"));
 	}
 
 	[Fact]

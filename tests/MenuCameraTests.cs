@@ -49,25 +49,27 @@ public class MenuCameraTests : Scene {
 	}
 
 	[Fact]
-	public void StatsPingPostsOnAndroidThroughTheProxy () {
+	public void StatsPingPostsOnAndroidAndIosThroughTheProxy () {
 		TcpListener listener = new TcpListener (IPAddress.Loopback, 0);
 		listener.Start ();
-		Task<string> received = Task.Run (() => {
-			using (TcpClient client = listener.AcceptTcpClient ()) {
-				NetworkStream stream = client.GetStream ();
-				string request = "";
-				byte[] buffer = new byte[4096];
-				while (!request.Contains ("platform=")) request += System.Text.Encoding.ASCII.GetString (buffer, 0, stream.Read (buffer, 0, buffer.Length));
-				byte[] answer = System.Text.Encoding.ASCII.GetBytes ("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
-				stream.Write (answer, 0, answer.Length);
-				return request;
-			}
-		});
 		string proxy = "http://127.0.0.1:" + ((IPEndPoint) listener.LocalEndpoint).Port;
-		Assert.Contains ("Okey!", Ping ("Android", proxy));
-		Assert.StartsWith ("POST http://www.stats.example/GameServices.php", received.Result);
-		Assert.Contains ("score=0&game=8&platform=0", received.Result);
-		Assert.Contains ("macAddress=", received.Result);
+		foreach (string platform in new[] { "Android", "IPhonePlayer" }) {
+			Task<string> received = Task.Run (() => {
+				using (TcpClient client = listener.AcceptTcpClient ()) {
+					NetworkStream stream = client.GetStream ();
+					string request = "";
+					byte[] buffer = new byte[4096];
+					while (!request.Contains ("platform=")) request += System.Text.Encoding.ASCII.GetString (buffer, 0, stream.Read (buffer, 0, buffer.Length));
+					byte[] answer = System.Text.Encoding.ASCII.GetBytes ("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+					stream.Write (answer, 0, answer.Length);
+					return request;
+				}
+			});
+			Assert.Contains ("Okey!", Ping (platform, proxy));
+			Assert.StartsWith ("POST http://www.stats.example/GameServices.php", received.Result);
+			Assert.Contains ("score=0&game=8&platform=" + (platform == "Android" ? 0 : 1), received.Result);
+			Assert.Contains ("macAddress=", received.Result);
+		}
 
 		listener.Stop ();
 		Assert.Contains ("Error!", Ping ("Android", proxy));

@@ -9,6 +9,9 @@ public class RoundEndTests : Scene {
 		StartLevel ();
 		Run ("place Car 1.5 0 0", "frames 2");
 		Assert.False (Shown ("WinCanvas"));
+		// Front rays on their marker, then only the rear ones: never all four at once.
+		Run ("place Car 0 0 -5", "frames 2", "place Car 0 0 5", "frames 2");
+		Assert.False (Shown ("WinCanvas"));
 		Run ("place Car 0 0 0", "frames 2");
 		Assert.True (Shown ("WinCanvas"));
 		Assert.False (Shown ("CarControlCanvas-1"));
@@ -49,6 +52,10 @@ public class RoundEndTests : Scene {
 		Assert.Equal (0, Time.timeScale);
 		Assert.True (Shown ("PauseCanvas"));
 		Assert.False (Shown ("CarControlCanvas-1"));
+		for (int click = 1; click <= 2; click++) {
+			Run ("click GameController TopBarSettings");
+			Assert.Equal (0, Time.timeScale);
+		}
 		Run ("click GameController TopBarPause");
 		Assert.Equal (1, Time.timeScale);
 		Assert.True (Shown ("CarControlCanvas-1"));

@@ -245,7 +245,7 @@ namespace UnityEngine
 
 		public WWW (string url, WWWForm form)
 		{
-			request = new HttpClient ().PostAsync (url.Contains ("://") ? url : "http://" + url, new FormUrlEncodedContent (form.fields));
+			request = Task.Run (() => new HttpClient ().PostAsync (url, new FormUrlEncodedContent (form.fields)));
 			finished = request.ContinueWith (t => { });
 		}
 
