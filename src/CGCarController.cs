@@ -223,7 +223,7 @@ public class CGCarController : MonoBehaviour{
         tempObject.transform.rotation = parentObject.transform.rotation;
         tempObject.transform.position = parentObject.transform.position;
 
-        AudioSource newAudioSource = tempObject.AddComponent<AudioSource>() as AudioSource;
+        AudioSource newAudioSource = tempObject.AddComponent<AudioSource>();
 
         newAudioSource.clip = audioClip;
         newAudioSource.loop = loop;

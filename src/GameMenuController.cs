@@ -131,7 +131,7 @@ public class GameMenuController : MonoBehaviour {
 	/// </summary>
 	public void NextLevel () {
 		// Mevcut haritayı IntParse ile Int tipine çeviriyoruz.
-		int mevcutHarita = int.Parse (SceneManager.GetActiveScene().name.ToString());
+		int mevcutHarita = int.Parse (SceneManager.GetActiveScene().name);
 
 		// Eğer son haritada değil ise bir sonraki haritayı açıyoruz.
 		if (mevcutHarita < MAX_LEVEL) {

@@ -36,7 +36,7 @@ public class MainMenuCustomListController : MonoBehaviour {
 		gridLayoutGroup.childAlignment = TextAnchor.UpperCenter;
 
 		// Rounds up so a partial last row counts, e.g. 10 cells in 3 columns gives 4 rows.
-		row = Mathf.CeilToInt((float) cellCount / (float) col);
+		row = Mathf.CeilToInt((float) cellCount / col);
 
 		cellGameObjects = new GameObject[cellCount];
 		for (int i = 0; i < cellCount; i++) {
