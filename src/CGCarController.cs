@@ -80,7 +80,7 @@ public class CGCarController : MonoBehaviour{
         rb = GetComponent<Rigidbody> ();
         // Overrides the centre of mass Unity computes from colliders, placing it at the car's
         // origin.
-        rb.centerOfMass = new Vector3 (0f, 0f, 0f);
+        rb.centerOfMass = Vector3.zero;
 
         InitGearBox();
 
